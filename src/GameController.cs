@@ -251,6 +251,7 @@ public class GameController : MonoBehaviour
 
 	public void GameOver(string gameOverHeading)
 	{
+		isGameOver = true;
 		Advertisement.Show();
 		Rotation.isPaused = true;
 		gameCompleteMenu.SetActive (true);
@@ -271,6 +272,7 @@ public class GameController : MonoBehaviour
 
 	void GameWin()
 	{
+		isVictory = true;
 		Rotation.isPaused = true;
 
 		// The key is the level name plus "s", and its value is the level name.
