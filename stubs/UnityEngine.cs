@@ -492,11 +492,14 @@ namespace UnityEngine
 		}
 	}
 
-	public class AudioClip
+	/// <summary>
+	/// An asset of the game: art and sound are blank placeholders with a name.
+	/// </summary>
+	public class Object
 	{
 		public string name;
 
-		public AudioClip(string name)
+		public Object(string name)
 		{
 			this.name = name;
 		}
@@ -507,18 +510,17 @@ namespace UnityEngine
 		}
 	}
 
-	public class Sprite
+	public class AudioClip : Object
 	{
-		public string name;
-
-		public Sprite(string name)
+		public AudioClip(string name) : base(name)
 		{
-			this.name = name;
 		}
+	}
 
-		public override string ToString()
+	public class Sprite : Object
+	{
+		public Sprite(string name) : base(name)
 		{
-			return name;
 		}
 	}
 
