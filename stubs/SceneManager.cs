@@ -77,11 +77,16 @@ namespace UnityEngine.SceneManagement
 			{
 				behaviour.Call("Update");
 			}
-			foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray())
+			foreach (MonoBehaviour behaviour in Behaviours())
 			{
 				behaviour.Tick();
 			}
 			FinishLoad();
+		}
+
+		static MonoBehaviour[] Behaviours()
+		{
+			return objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray();
 		}
 
 		/// <summary>
@@ -89,7 +94,7 @@ namespace UnityEngine.SceneManagement
 		/// </summary>
 		static IEnumerable<MonoBehaviour> Running()
 		{
-			return objects.SelectMany(o => o.GetComponents<MonoBehaviour>()).ToArray().Where(b => b.enabled && b.gameObject.activeSelf);
+			return Behaviours().Where(b => b.enabled && b.gameObject.activeSelf);
 		}
 	}
 }
