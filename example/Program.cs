@@ -83,13 +83,14 @@ public static class Example
 					}
 					break;
 				case "show":
+					GameObject shown = words.Length == 1 ? null : Named(words[1]);
 					if (words.Length == 1)
 					{
 						Show();
 					}
-					else if (Named(words[1]) != null)
+					else if (shown != null)
 					{
-						Inspect(Named(words[1]));
+						Inspect(shown);
 					}
 					break;
 				default:
