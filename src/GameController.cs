@@ -154,25 +154,25 @@ public class GameController : MonoBehaviour
 
 	void Update()
 	{
-		// Car input follows the level-finished flag on every frame, so enabling carScript anywhere
-		// else is undone here.
+		// Car input follows the level-finished flag on every frame; it stays off after a loss and
+		// while the pause menu is open.
 		if(timeUp.isFinishedLevel)
 		{
 			carScript.enabled = false;
 		}
 		
-		if(!timeUp.isFinishedLevel)
+		if(!timeUp.isFinishedLevel && !isGameOver && !isPauseMenu)
 		{
 			carScript.enabled = true;
 		}
-		// The showAd check stops GameOver from firing again after a win has already set it.
+		// The showAd check stops GameOver from firing again after a win or a loss has already set it.
 		if (timeUp.timeUp && !showAd)
 		{
 			GameOver("Time Up");
 		}
 		
-		// GameWin runs once the park slider reaches exactly 10; after it sets showAd, this check
-		// stays off.
+		// GameWin runs once the park slider reaches exactly 10; after a win or a loss sets showAd,
+		// this check stays off.
 		if(parkTime.value == 10 && !showAd)
 			{
 				GameWin();
@@ -252,6 +252,7 @@ public class GameController : MonoBehaviour
 	public void GameOver(string gameOverHeading)
 	{
 		isGameOver = true;
+		showAd = true;
 		Advertisement.Show();
 		Rotation.isPaused = true;
 		gameCompleteMenu.SetActive (true);

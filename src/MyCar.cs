@@ -136,6 +136,7 @@ public class MyCar : MonoBehaviour
         if (right)
         {
 
+            CancelInvoke("RightArrow");
             InvokeRepeating("RightArrow", 0, 0.5f);
             CancelInvoke("LeftArrow");
             CancelInvoke("StraightArrow");
@@ -145,6 +146,7 @@ public class MyCar : MonoBehaviour
         }
         if (left)
         {
+            CancelInvoke("LeftArrow");
             InvokeRepeating("LeftArrow", 0, 0.5f);
             CancelInvoke("RightArrow");
             CancelInvoke("StraightArrow");
@@ -156,6 +158,7 @@ public class MyCar : MonoBehaviour
         if (straight)
         {
 
+            CancelInvoke("StraightArrow");
             InvokeRepeating("StraightArrow", 0, 0.5f);
             CancelInvoke("RightArrow");
             CancelInvoke("LeftArrow");

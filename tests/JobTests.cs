@@ -299,6 +299,23 @@ public class JobTests : IDisposable
 
 		Run("enter Point3", "enter Parking", "frames 40");
 		Assert.False(Shown("StraightArrow") || Shown("LeftArrow") || Shown("RightArrow"));
+
+		// A first checkpoint that goes straight takes over the straight blink from Start.
+		Run("Restart", "frames 20");
+		Object("Point1").GetComponent<Points>().right = false;
+		Object("Point1").GetComponent<Points>().straight = true;
+		Run("enter Point1");
+		int changes = 0;
+		for (int frame = 0; frame < 100; frame++)
+		{
+			bool shown = Shown("StraightArrow");
+			Run("frames 1");
+			if (Shown("StraightArrow") != shown)
+			{
+				changes++;
+			}
+		}
+		Assert.Equal(4, changes);
 	}
 
 	[Fact]
@@ -329,6 +346,11 @@ public class JobTests : IDisposable
 		Assert.Equal("Time Up", TextOf("GameOverText"));
 		Assert.True(Shown("GameCompleteMenu"));
 		Assert.False(Shown("GameControlls") || Shown("Stars"));
+		Assert.Equal(1, Said("Unity Ads: ad shown"));
+
+		Park();
+		Assert.Equal("Game Over", TextOf("GameCompleteText"));
+		Assert.Equal("", PlayerPrefs.GetString("Level1s"));
 	}
 
 	[Fact]
