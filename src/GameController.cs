@@ -277,7 +277,7 @@ public class GameController : MonoBehaviour
 		Rotation.isPaused = true;
 
 		// The key is the level name plus "s", and its value is the level name.
-		PlayerPrefs.SetString(Application.loadedLevelName + "s",Application.loadedLevelName.ToString());
+		PlayerPrefs.SetString(Application.loadedLevelName + "s",Application.loadedLevelName);
 		PlayerPrefs.Save();
 		
 		gameControlls.SetActive (false);
@@ -329,7 +329,7 @@ public class GameController : MonoBehaviour
 			}
 		}
 		// The saved star count is keyed by the bare level name.
-		PlayerPrefs.SetInt(Application.loadedLevelName.ToString(),myCarObjects.gameTry);
+		PlayerPrefs.SetInt(Application.loadedLevelName,myCarObjects.gameTry);
 		PlayerPrefs.Save();
 
 		// This blocks the time-up and win checks in Update from running again.
