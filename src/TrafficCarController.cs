@@ -160,12 +160,10 @@ public class TrafficCarController : MonoBehaviour
     {
         Vector3 lookpoint;
         Vector3 relative;
-        float Steer;
 
 
         lookpoint = new Vector3(target[waypoint].transform.position.x, transform.position.y, target[waypoint].transform.position.z);
         relative = transform.InverseTransformPoint(lookpoint);
-        Steer = (relative.x / relative.magnitude) * 25f;
 
 
 
@@ -192,7 +190,7 @@ public class TrafficCarController : MonoBehaviour
     void CollidersPower()
     {
         // With power 0.6 and enginePower 500, each wheel gets 300 torque.
-        power = (power * enginePower) * 1;
+        power = power * enginePower;
 
         GetCollider(0).brakeTorque = 0;     // during acceleration or speed..brake.=0       
         GetCollider(1).brakeTorque = 0;
